@@ -99,8 +99,11 @@ namespace LameGrid
 
         public Cell get_Cell(int Row, int Col)
         {
-            // La cellule rendue va sans doute changer : on redessine
-            Redessiner();
+            // La cellule rendue va sans doute changer : on la redessine, la taille de la grille ne bouge pas
+            if (this.AutoRedraw)
+            {
+                Invalidate();
+            }
             return m_Rows[Row][Col];
         }
 
