@@ -17,6 +17,7 @@ namespace WindowsApplication1
     {
         private string m_sPath;
         private bool b_IsModified = false;
+        private string m_sFichierModifie;
         private System.Resources.ResourceManager m_ResourceManager;
         private CultureInfo m_FrenchCulture;
         private CultureInfo m_EnglishCulture;
@@ -359,6 +360,7 @@ namespace WindowsApplication1
         {
             // Vide la grille
             this.grdBase.RowsCount = 0;
+            b_IsModified = false;
             
             // 2ème liste
             this.cboSecond.Enabled = true;
@@ -374,9 +376,25 @@ namespace WindowsApplication1
             {
                 if (MessageBox.Show(string.Format(m_ResourceManager.GetString("MessageDoSave"), cboSecond.Text), "", MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes)
                 {
-                    LoadFileSecond(this.cboSecond.Text);
-                    this.btnSave.Enabled = true;
+                    // On enregistre les modifications dans leur fichier avant de charger le nouveau
+                    string Fichier = this.cboSecond.Text;
+                    this.cboSecond.SelectedIndexChanged -= new System.EventHandler(this.cboSecond_SelectedIndexChanged);
+                    this.cboSecond.SelectedIndex = -1;
+                    this.cboSecond.Text = m_sFichierModifie;
+                    bool Enregistre = ecritureFichier();
+                    if (Enregistre)
+                    {
+                        this.cboSecond.Text = Fichier;
+                    }
+                    this.cboSecond.SelectedIndexChanged += new System.EventHandler(this.cboSecond_SelectedIndexChanged);
+                    if (Enregistre == false)
+                    {
+                        return;
+                    }
                 }
+                b_IsModified = false;
+                LoadFileSecond(this.cboSecond.Text);
+                this.btnSave.Enabled = true;
             }
             else
             {
@@ -460,6 +478,7 @@ namespace WindowsApplication1
                         grdBase.get_Cell(IX, 0).StringFormat = grdBase.get_CellFormatType(StringAlignment.Near, StringAlignment.Center);
                         grdBase.get_Cell(IX, 1).BackColor = Color.DeepSkyBlue;
                         grdBase.get_Cell(IX, 1).Text = "";
+                        Count2 = Count2 + 1;
                     }
                     Count1 = Count1 + 1;
                 }
@@ -556,7 +575,7 @@ namespace WindowsApplication1
                                     else
                                     {
                                         // On compte le nombre de balises
-                                        int CountBaliseBase = Regex.Matches(grdBase.get_Cell(Count, 1).Text, @"{//}").Count;
+                                        int CountBaliseBase = Regex.Matches(grdBase.get_Cell(Count, 1).Text ?? "", @"{//}").Count;
                                         int CountBaliseSecond = Regex.Matches(txtTmp, @"{//}").Count;
                                         if (CountBaliseBase != CountBaliseSecond)
                                         {
@@ -627,8 +646,10 @@ namespace WindowsApplication1
 
         private void btnSave_Click(object sender, System.EventArgs e)
         {
-            ecritureFichier();
-            b_IsModified = false;
+            if (ecritureFichier())
+            {
+                b_IsModified = false;
+            }
         }
 
         /// <summary>
@@ -647,7 +668,7 @@ namespace WindowsApplication1
         }
 
         //Function pour générer le fichier
-        private void ecritureFichier()
+        private bool ecritureFichier()
         {
             try
             {
@@ -694,19 +715,23 @@ namespace WindowsApplication1
                 fichier.Close();
 
                 MessageBox.Show(string.Format(m_ResourceManager.GetString("MessageEnding"), cboSecond.Text));
+                return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
+                return false;
             }
         }
 
         void txtWord_TextChanged(object sender, System.EventArgs e)
         {
-            if (this.grdBase.get_Cell(this.grdBase.CurrentRow, 2).Text != this.txtWord.Text)
+            if (this.grdBase.RowsCount > 0 && this.grdBase.get_Cell(this.grdBase.CurrentRow, 2).Text != this.txtWord.Text)
             {
                 this.grdBase.get_Cell(this.grdBase.CurrentRow, 2).Text = this.txtWord.Text;
                 this.grdBase.get_Cell(this.grdBase.CurrentRow, 2).ForeColor = Color.Black ;
                 this.b_IsModified = true;
+                this.m_sFichierModifie = this.cboSecond.Text;
             }
         }
 

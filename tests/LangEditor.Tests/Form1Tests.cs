@@ -25,7 +25,7 @@ public class Form1Tests : IDisposable
     public Form1Tests()
     {
         Ecrire("lgtest_ref.xml", "Software=MonLogiciel", "3==Ouvrir", "1==Bonjour", "2==Quitter {//} Fermer", "10==Fermer", "5==Aide");
-        Ecrire("lgtest_tr.xml", "AuthorName=Jean\nSoftware=MonLogiciel", "1==Hello", "2==Quit", "3==", "4==Ancien {//} texte");
+        Ecrire("lgtest_tr.xml", "AuthorName=Jean\nSoftware=MonLogiciel", "1==Hello", "2==Quit", "3==", "4==Ancien {//} texte", "12==Nouveau");
         Ecrire("lgtest_autre.xml", "AuthorName=Paul\nSoftware=AutreLogiciel", "1==Hallo");
         form = new Form1();
         form.Show();
@@ -38,6 +38,7 @@ public class Form1Tests : IDisposable
         {
             File.Delete(Fichier);
         }
+        foreach (string Sous in Directory.GetDirectories(Dossier, "lgtest_*")) Directory.Delete(Sous);
     }
 
     static void Ecrire(string nom, string verinfo, params string[] textes)
@@ -132,8 +133,8 @@ public class Form1Tests : IDisposable
     public void OuvrirReference_TriParNombreEtLigneBleuePourLIdManquant()
     {
         Ouvrir("lgtest_ref.xml");
-        Assert.Equal(new[] { "1", "2", "3", "4", "5", "10" }, Colonne(0));
-        Assert.Equal(new[] { "Bonjour", "Quitter {//} Fermer", "Ouvrir", "", "Aide", "Fermer" }, Colonne(1));
+        Assert.Equal(Enumerable.Range(1, 10).Select(id => id.ToString()), Colonne(0));
+        Assert.Equal(new[] { "Bonjour", "Quitter {//} Fermer", "Ouvrir", "", "Aide", "", "", "", "", "Fermer" }, Colonne(1));
         Assert.Equal(Color.DeepSkyBlue, Cellule(3, 1).BackColor);
         Assert.NotEqual(Color.DeepSkyBlue, Cellule(2, 1).BackColor);
         Assert.Equal("MonLogiciel", Ctl<TextBox>("txtSoft").Text);
@@ -144,8 +145,9 @@ public class Form1Tests : IDisposable
     public void OuvrirTraduction_RougeSiVideManquanteOuBalisesDifferentes_RefuseUnAutreLogiciel()
     {
         Ouvrir("lgtest_ref.xml", "lgtest_tr.xml");
-        Assert.Equal(new[] { "Hello", "Quit", "Ouvrir", "Ancien {//} texte", "Aide", "Fermer" }, Colonne(2));
-        Assert.Equal(new[] { Color.Black, Color.Red, Color.Red, Color.Red, Color.Red, Color.Red }, Enumerable.Range(0, 6).Select(row => Cellule(row, 2).ForeColor));
+        Assert.Equal(new[] { "Hello", "Quit", "Ouvrir", "Ancien {//} texte", "Aide", "", "", "", "", "Fermer", "Nouveau" }, Colonne(2));
+        Assert.Equal(new[] { Color.Black, Color.Red, Color.Red, Color.Red }, Enumerable.Range(0, 4).Select(row => Cellule(row, 2).ForeColor));
+        Assert.Equal(new[] { "12", null }, new[] { Cellule(10, 0).Text, Cellule(10, 1).Text });
         Assert.Equal("Jean", Ctl<TextBox>("txtAuthor").Text);
         Assert.True(Ctl<Button>("btnSave").Enabled);
 
@@ -156,8 +158,9 @@ public class Form1Tests : IDisposable
     }
 
     [Fact]
-    public void ModifierTraduction_ClicPuisSaisieEtQuestionAvantDeChangerDeFichier()
+    public void ModifierTraduction_ClicPuisSaisieEtEnregistrementSiOuiAvantDeChangerDeFichier()
     {
+        Ctl<TextBox>("txtWord").Text = "avant";
         Ouvrir("lgtest_ref.xml", "lgtest_tr.xml");
         typeof(Control).GetMethod("OnMouseDown", Prive).Invoke(Grille, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 460, 2, 0) });
         Assert.Equal("Hello", Ctl<TextBox>("txtWord").Text);
@@ -165,9 +168,17 @@ public class Form1Tests : IDisposable
         Assert.Equal("Salut", Cellule(0, 2).Text);
         Assert.Equal(Color.Black, Cellule(0, 2).ForeColor);
 
+        Repondre(DialogResult.Yes);
+        Repondre(DialogResult.OK);
+        Ctl<ComboBox>("cboSecond").SelectedItem = "lgtest_ref.xml";
+        Assert.Equal(new[] { "Enregistrer les modifications avant de charger lgtest_ref.xml ?", "Le fichier lgtest_tr.xml est enregistré." }, messages);
+        Assert.Contains("1==Salut", File.ReadAllLines(Dossier + "lgtest_tr.xml"));
+        Assert.Equal("Bonjour", Cellule(0, 2).Text);
+
+        Ctl<TextBox>("txtWord").Text = "Coucou";
         Repondre(DialogResult.No);
-        Ctl<ComboBox>("cboSecond").SelectedItem = "lgtest_autre.xml";
-        Assert.Equal(new[] { "Les modifications non enregistrées seront perdues. Charger lgtest_autre.xml ?" }, messages);
+        Ctl<ComboBox>("cboSecond").SelectedItem = "lgtest_tr.xml";
+        Assert.Equal(3, messages.Count);
         Assert.Equal("Salut", Cellule(0, 2).Text);
     }
 
@@ -192,6 +203,17 @@ public class Form1Tests : IDisposable
         Repondre(DialogResult.OK);
         Ctl<Button>("btnSave").PerformClick();
         Assert.Contains("1==Bonjour!", File.ReadAllLines(Dossier + "lgtest_nouveau.xml"));
+
+        // Un dossier à ce nom empêche l'écriture : message d'erreur, la modification reste à enregistrer
+        Directory.CreateDirectory(Dossier + "lgtest_dossier.xml");
+        cboSecond.Text = "lgtest_dossier.xml";
+        Ctl<TextBox>("txtWord").Text = "Bonjour?";
+        Repondre(DialogResult.OK);
+        Ctl<Button>("btnSave").PerformClick();
+        Assert.Equal(3, messages.Count);
+        Assert.Contains("lgtest_dossier.xml", messages[2]);
+        Assert.NotEqual("Le fichier lgtest_dossier.xml est enregistré.", messages[2]);
+        Assert.True((bool)typeof(Form1).GetField("b_IsModified", Prive).GetValue(form));
     }
 
     [Fact]
