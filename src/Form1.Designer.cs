@@ -393,14 +393,9 @@ namespace WindowsApplication1
                     }
                 }
                 b_IsModified = false;
-                LoadFileSecond(this.cboSecond.Text);
-                this.btnSave.Enabled = true;
             }
-            else
-            {
-                LoadFileSecond(this.cboSecond.Text);
-                this.btnSave.Enabled = true;
-            }
+            LoadFileSecond(this.cboSecond.Text);
+            this.btnSave.Enabled = true;
         }
 
         /// <summary>
