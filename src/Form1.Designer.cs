@@ -39,10 +39,10 @@ namespace WindowsApplication1
             m_sPath += @"\";
 
             string[] m_Files = Directory.GetFiles(m_sPath, "*.xml");
-            for (long Count = 0; Count <= m_Files.GetUpperBound(0); Count ++)
+            for (int Count = 0; Count <= m_Files.GetUpperBound(0); Count ++)
             {
-                this.cboBase.Items.Add(System.IO.Path.GetFileName(m_Files[(int)Count]));
-                this.cboSecond.Items.Add(System.IO.Path.GetFileName(m_Files[(int)Count]));
+                this.cboBase.Items.Add(System.IO.Path.GetFileName(m_Files[Count]));
+                this.cboSecond.Items.Add(System.IO.Path.GetFileName(m_Files[Count]));
             }
 
             this.grdBase.get_Col(0).Width = 50;
@@ -191,7 +191,7 @@ namespace WindowsApplication1
             this.grdBase.FixedColsCount = 1;
             this.grdBase.FixedForeColor = System.Drawing.Color.Black;
             this.grdBase.FixedRowsCount = 0;
-            this.grdBase.GridLines = ((LameGrid.GridLinesType)(LameGrid.GridLinesType.gridVerticalAndHorizontal));
+            this.grdBase.GridLines = LameGrid.GridLinesType.gridVerticalAndHorizontal;
             this.grdBase.GridLinesColor = System.Drawing.Color.Gray;
             this.grdBase.Name = "grdBase";
             this.grdBase.ResizableCells = true;
