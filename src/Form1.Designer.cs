@@ -438,11 +438,11 @@ namespace WindowsApplication1
                             {
                                 Tmp = txtNext.Split(txtSeparator.ToCharArray(), 2);
                                 grdBase.AddRow();
-                                grdBase.get_Cell(Count, 0).Text = Tmp[0].ToString() ;
+                                grdBase.get_Cell(Count, 0).Text = Tmp[0] ;
                                 grdBase.get_Cell(Count, 0).StringFormat = grdBase.get_CellFormatType(StringAlignment.Near, StringAlignment.Center);
                                 if (Tmp.GetUpperBound(0) > 0)
                                 {
-                                    txtTmp = Tmp[1].ToString() ;
+                                    txtTmp = Tmp[1] ;
                                     txtTmp = txtTmp.Substring(1);
                                     grdBase.get_Cell(Count, 1).Text = txtTmp;
                                     grdBase.get_Cell(Count, 1).StringFormat = grdBase.get_CellFormatType(StringAlignment.Near, StringAlignment.Near);
@@ -539,7 +539,7 @@ namespace WindowsApplication1
                             // On recherche où placer les données
                             for (int Count1 = 0; Count1 < grdBase.RowsCount; Count1++)
                             {
-                                if (grdBase.get_Cell(Count1, 0).Text == Tmp[0].ToString())
+                                if (grdBase.get_Cell(Count1, 0).Text == Tmp[0])
                                 {
                                     Count = Count1;
                                     trouve = true;
@@ -549,7 +549,7 @@ namespace WindowsApplication1
 
                             if (Tmp.GetUpperBound(0) > 0)
                             {
-                                txtTmp = Tmp[1].ToString();
+                                txtTmp = Tmp[1];
                                 txtTmp = txtTmp.Substring(1);
                                 if (txtTmp != "#")
                                 {
@@ -557,7 +557,7 @@ namespace WindowsApplication1
                                     {
                                         grdBase.AddRow();
                                         Count = grdBase.RowsCount - 1;
-                                        grdBase.get_Cell(Count, 0).Text = Tmp[0].ToString();
+                                        grdBase.get_Cell(Count, 0).Text = Tmp[0];
                                         grdBase.get_Cell(Count, 0).StringFormat = grdBase.get_CellFormatType(StringAlignment.Near, StringAlignment.Center);
                                     }
 
