@@ -763,9 +763,8 @@ namespace WindowsApplication1
 
         private void toolStripMenuItem2_Click(object sender, System.EventArgs e)
         {
-            InputBox objVb = new InputBox();
             string Tmp;
-            Tmp = objVb.ShowD(m_ResourceManager.GetString("qstSearch"));
+            Tmp = new InputBox().ShowD(m_ResourceManager.GetString("qstSearch"));
             if (Tmp != null)
             {
                 Tmp = Tmp.ToUpper();
@@ -798,8 +797,7 @@ namespace WindowsApplication1
 
         private void toolStripMenuItem5_Click(object sender, System.EventArgs e)
         {
-            FormApropos _FormApropos = new FormApropos();
-            _FormApropos.Show();
+            new FormApropos().Show();
         }
 
         private void cboSecond_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
