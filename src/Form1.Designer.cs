@@ -38,11 +38,11 @@ namespace WindowsApplication1
             m_sPath = Application.StartupPath;
             m_sPath += @"\";
 
-            string[] m_Files = Directory.GetFiles(m_sPath, "*.xml");
-            for (int Count = 0; Count <= m_Files.GetUpperBound(0); Count ++)
+            string[] Fichiers = Directory.GetFiles(m_sPath, "*.xml");
+            for (int Count = 0; Count <= Fichiers.GetUpperBound(0); Count ++)
             {
-                this.cboBase.Items.Add(System.IO.Path.GetFileName(m_Files[Count]));
-                this.cboSecond.Items.Add(System.IO.Path.GetFileName(m_Files[Count]));
+                this.cboBase.Items.Add(System.IO.Path.GetFileName(Fichiers[Count]));
+                this.cboSecond.Items.Add(System.IO.Path.GetFileName(Fichiers[Count]));
             }
 
             this.grdBase.get_Col(0).Width = 50;
